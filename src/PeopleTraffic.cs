@@ -48,7 +48,7 @@ public class PeopleTraffic : MonoBehaviour
             }
         }
         Debug.Log("Bot  cant find  near Point ");
-        return WPointsPeople[Random.Range(0, WPointsPeople.Length - 1)];
+        return WPointsPeople[Random.Range(0, WPointsPeople.Length)];
     }
 
 

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// A waypoint marker.
+/// </summary>
+public class CarWaypoint : MonoBehaviour
+{
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class CriminalStats : MonoBehaviour
+{
+    public GameObject MyTube;
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class HealthIndicator : MonoBehaviour
+{
+    public Image ind, indb;
+}
