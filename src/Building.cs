@@ -41,8 +41,9 @@ public class Building: MonoBehaviour
 
         GameManager.Instance.EarnXP(d/2);
 
-        // Destruction needs health strictly below zero; exactly zero leaves it standing.
-        if (Health < 0)
+        // Destruction needs health strictly below zero; exactly zero leaves it standing. It happens
+        // once, on the hit that crosses zero, as Destroy takes effect only at the end of the frame.
+        if (Health < 0 && Health + d >= 0)
 		{
 			if(CustomExplodeFX)
 				Instantiate(ExplodeFX, transform.position, Quaternion.identity);

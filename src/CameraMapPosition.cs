@@ -27,15 +27,15 @@ public class CameraMapPosition : MonoBehaviour
     private void Awake()
     {
         mapCamara = GetComponent<Camera>();
+        // Unity's built-in plane mesh is 10 units wide at scale 1. For example, scale 5 gives a
+        // 50-unit side, and a plane centred at x = 0 starts at -25. OnEnable needs these before Start.
+        planeSize = mapGroundPlane.localScale.x * 10;
+        planeStartPositionX = mapGroundPlane.position.x - planeSize / 2;
+        planeStartPositionZ = mapGroundPlane.position.z - planeSize / 2;
     }
     // Start is called before the first frame update
     void Start()
     {
-        // Unity's built-in plane mesh is 10 units wide at scale 1. For example, scale 5 gives a
-        // 50-unit side, and a plane centred at x = 0 starts at -25.
-        planeSize = mapGroundPlane.localScale.x * 10;
-        planeStartPositionX = mapGroundPlane.position.x - planeSize / 2;
-        planeStartPositionZ = mapGroundPlane.position.z - planeSize / 2;
         mapCamara.enabled = true;
         cameraSize = mapCamara.orthographicSize;
 

@@ -53,13 +53,13 @@ public class Explosion : MonoBehaviour
         // After 5 counted hits, the house sinks 0.02 units per frame until t runs out.
         if (count >= 5)
         {
-            GameObject.Find("GameManager").GetComponent<PlayerController>().counterHouses++;
             House.transform.localPosition -= new Vector3(0, 0.02f, 0);
-            House.transform.eulerAngles = new Vector3(House.transform.eulerAngles.x + Random.Range(-1,1), House.transform.eulerAngles.y,
+            House.transform.eulerAngles = new Vector3(House.transform.eulerAngles.x + Random.Range(-1,2), House.transform.eulerAngles.y,
             House.transform.eulerAngles.z);
             // Awards 50 XP once, when the object is destroyed.
             if (t <= 0)
             {
+                GameObject.Find("GameManager").GetComponent<PlayerController>().counterHouses++;
                 GameManager gm = GameObject.Find("GameManager").GetComponent<GameManager>();
                 gm.playerInfo.XP = gm.playerInfo.XP + 50;
                 Destroy(gameObject);

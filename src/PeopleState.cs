@@ -230,7 +230,7 @@ public class PeopleState : MonoBehaviour
 
         yield return new WaitForSeconds(5f);
 
-        if (InScraredRadius())
+        if (!dead && InScraredRadius())
         {
             scared = true;
             MakeChoise();
@@ -361,6 +361,8 @@ public class PeopleState : MonoBehaviour
 
     void DistanseUpdate()
     {
+        if (curNode == null)
+            return;
         if (aiBot.isOnNavMesh)
         {
             if (Vector3.Distance(curNode.transform.position, transform.position) <= 0.5f)
@@ -371,8 +373,6 @@ public class PeopleState : MonoBehaviour
                 newNode = null;
             }
         }
-        if (curNode == null)
-            return;
 
 
     }

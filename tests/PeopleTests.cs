@@ -9,7 +9,8 @@ public class PeopleTests : SceneTest
     static PeopleState.CivilianState State(PeopleState civilian) => (PeopleState.CivilianState)Field(civilian, "ONLYTOSEEE");
 
     /// <summary>
-    /// Two civilians beside each other, their current node 30 units away, and the saucer at the height given.
+    /// Two civilians beside each other, the second's current node 30 units away, the first with none, and the saucer
+    /// at the height given.
     /// </summary>
     static PeopleState[] Civilians(PeopleState.CivilianState first, PeopleState.CivilianState second, float saucerHeight)
     {
@@ -19,8 +20,7 @@ public class PeopleTests : SceneTest
         PeopleState[] civilians = { Civilian(V(0, 0, 0)), Civilian(V(1, 0, 0)) };
         civilians[0].startState = first;
         civilians[1].startState = second;
-        foreach (var civilian in civilians)
-            civilian.curNode = node;
+        civilians[1].curNode = node;
         Engine.Load();
         Engine.Step(Frame);
         return civilians;
@@ -61,7 +61,7 @@ public class PeopleTests : SceneTest
     [Fact]
     public void TwoKicksOrOneHammerBlowKillACivilian()
     {
-        PeopleState[] civilians = Civilians(PeopleState.CivilianState.Stay, PeopleState.CivilianState.Stay, 50);
+        PeopleState[] civilians = Civilians(PeopleState.CivilianState.Stay, PeopleState.CivilianState.Stay, 1);
         civilians[0].Kick();
         Assert.False(civilians[0].anim.GetBool("dead"));
         civilians[0].Kick();
@@ -75,6 +75,9 @@ public class PeopleTests : SceneTest
             Assert.All(civilian.GetComponentsInChildren<Collider>(), c => Assert.False(c.enabled));
             Assert.Equal(-2.9f, civilian.transform.position.y, 3);
         });
+        // The watch for the player, begun while alive, ends with them dead.
+        Play(5);
+        Assert.All(civilians, civilian => Assert.Equal(PeopleState.CivilianState.Die, State(civilian)));
     }
 
     [Fact]

@@ -100,6 +100,7 @@ public class WorldTests : SceneTest
         Play(5);
         Assert.False(explosion);
         Assert.Equal(50, GameManager.Instance.playerInfo.XP);
+        Assert.Equal(1, PlayerController.Instance.counterHouses);
     }
 
     [Fact]
@@ -199,6 +200,19 @@ public class WorldTests : SceneTest
         // The ground is 600 wide about the origin: the centre keeps 40 from its edges.
         Assert.InRange(Vector3.Distance(V(260, 100, -260), scene.MapCamera.transform.position), 0, 0.2f);
         Assert.False(scene.MapCamera.enabled);
+    }
+
+    [Fact]
+    public void MapCameraSavedAtItsLargestSizeFindsThePlayerOnLoad()
+    {
+        GameScene scene = GameScene.Build();
+        // The slider is saved at its maximum, so Start's setting it changes nothing.
+        Engine.Set(scene.MapSlider, "current", 150f);
+        scene.Saucer.transform.position = V(100, 10, -50);
+        Engine.Load();
+        Play(3);
+        Assert.Equal(150, scene.MapCamera.orthographicSize);
+        Assert.InRange(Vector3.Distance(V(100, 100, -50), scene.MapCamera.transform.position), 0, 0.2f);
     }
 
     [Fact]
