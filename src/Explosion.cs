@@ -59,8 +59,8 @@ public class Explosion : MonoBehaviour
             // Awards 50 XP once, when the object is destroyed.
             if (t <= 0)
             {
-                GameObject.Find("GameManager").GetComponent<PlayerController>().counterHouses++;
                 GameManager gm = GameObject.Find("GameManager").GetComponent<GameManager>();
+                gm.GetComponent<PlayerController>().counterHouses++;
                 gm.playerInfo.XP = gm.playerInfo.XP + 50;
                 Destroy(gameObject);
             }
