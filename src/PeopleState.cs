@@ -67,7 +67,7 @@ public class PeopleState : MonoBehaviour
         state.AddState(CivilianState.Sit, SetAnimation, ListenDenger, AgresivStart);
         state.AddState(CivilianState.Stay, SetAnimation, ListenDenger, AgresivStart);
         state.AddState(CivilianState.WalkAround, FingNode, ListenDenger, AgresivStart);
-        state.AddState(CivilianState.RunToAtack, RunToAtackStart, RunToAtackpdate, RunToAtackEnd);
+        state.AddState(CivilianState.RunToAtack, RunToAtackStart, RunToAtackUpdate, RunToAtackEnd);
         state.AddState(CivilianState.Atack, AtackStart, AtackUpdate, AtackEnd);
         state.AddState(CivilianState.Die, DieStart, DieUpdate, DieEnd);
         // Start overrides this with startState; None has no callbacks so it is a safe placeholder.
@@ -248,7 +248,7 @@ public class PeopleState : MonoBehaviour
         return false;
     }
 
-    void RunToAtackpdate()
+    void RunToAtackUpdate()
     {
         if (aiBot.isOnNavMesh)
         {
