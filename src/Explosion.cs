@@ -60,7 +60,7 @@ public class Explosion : MonoBehaviour
             if (t <= 0)
             {
                 GameManager gm = GameObject.Find("GameManager").GetComponent<GameManager>();
-                gm.GetComponent<PlayerController>().counterHouses++;
+                gm.PLC.counterHouses++;
                 gm.playerInfo.XP = gm.playerInfo.XP + 50;
                 Destroy(gameObject);
             }
